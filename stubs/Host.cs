@@ -55,8 +55,11 @@ namespace Sitecore
   }
   namespace Form.Core.Utility
   {
-    public static class FieldReflectionUtil { public static string GetAdaptedValue(Forms.Core.Data.FieldItem field, string value)
-      => Regex.Matches(value ?? "", "<item>(.*?)</item>") is { Count: > 0 } items ? string.Join(", ", items.Select(item => item.Groups[1].Value)) : value; }
+    public static class FieldReflectionUtil
+    {
+      public static string GetAdaptedValue(Forms.Core.Data.FieldItem field, string value) => Regex.Matches(value ?? "", "<item>(.*?)</item>") is { Count: > 0 } items
+        ? string.Join(", ", items.Select(item => item.Groups[1].Value)) : value;
+    }
   }
   namespace Form.Core.DatViewer.Data { public record FormPacket(IEnumerable<Entry> Entries); }
   namespace Form.Core.Pipelines.Export
