@@ -37,10 +37,10 @@ namespace Sitecore.Support.Forms.Core.Commands.Export
       if (job != null) job.Status.LogInfo(Form.Core.Configuration.ResourceManager.Localize("READING_DATA_FROM_DATABASE"));
       // Mode "all" exports every entry regardless of the selected items; view "archive" reads
       // archived entries instead.
-      var iFormCollection = GetEntries(ID.Parse(args.Parameters["id"]), args.Parameters["items"], args.Parameters["mode"] == "all", args.Parameters["view"] == "archive");
-      foreach (var iForm in iFormCollection)
+      var entries = GetEntries(ID.Parse(args.Parameters["id"]), args.Parameters["items"], args.Parameters["mode"] == "all", args.Parameters["view"] == "archive");
+      foreach (var entry in entries)
       {                    
-          foreach (var field in iForm.Field)
+          foreach (var field in entry.Field)
           {
               ID id;
 
@@ -65,7 +65,7 @@ namespace Sitecore.Support.Forms.Core.Commands.Export
       var item = Database.GetItem(itemUri);
       // The converted entries are passed on, so the pipeline sees display values; the requesting
       // user travels as the "contextUser" parameter.
-      ExportArgs exportArgs = new ExportArgs(new Sitecore.Forms.Core.Data.FormItem(item), new Sitecore.Form.Core.DatViewer.Data.FormPacket(iFormCollection), args.Parameters["tempfile"], args.Parameters["contentType"])
+      ExportArgs exportArgs = new ExportArgs(new Sitecore.Forms.Core.Data.FormItem(item), new Sitecore.Form.Core.DatViewer.Data.FormPacket(entries), args.Parameters["tempfile"], args.Parameters["contentType"])
       {
         Parameters =
                 {
