@@ -39,7 +39,7 @@ namespace Sitecore.Support.Forms.Core.Commands.Export
       // archived entries instead.
       var entries = GetEntries(ID.Parse(args.Parameters["id"]), args.Parameters["items"], args.Parameters["mode"] == "all", args.Parameters["view"] == "archive");
       foreach (var entry in entries)
-      {                    
+      {
           foreach (var field in entry.Field)
           {
               ID id;
@@ -61,7 +61,7 @@ namespace Sitecore.Support.Forms.Core.Commands.Export
           }
       }
 
-          ItemUri itemUri = new ItemUri(args.Parameters["id"], Sitecore.Globalization.Language.Parse(args.Parameters["la"]), Sitecore.Data.Version.Parse(args.Parameters["vs"]), args.Parameters["db"]);
+      ItemUri itemUri = new ItemUri(args.Parameters["id"], Sitecore.Globalization.Language.Parse(args.Parameters["la"]), Sitecore.Data.Version.Parse(args.Parameters["vs"]), args.Parameters["db"]);
       var item = Database.GetItem(itemUri);
       // The converted entries are passed on, so the pipeline sees display values; the requesting
       // user travels as the "contextUser" parameter.
