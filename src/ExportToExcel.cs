@@ -75,8 +75,7 @@ namespace Sitecore.Support.Forms.Core.Commands.Export
                     }
                 }
       };
-      // Pauses the background job two seconds before running the export pipeline; removing it
-      // changes timing only as far as the shown code reveals.
+      // Pauses the background job two seconds before running the export pipeline.
       Thread.Sleep(2000);
       CorePipeline.Run(this.GetProcessorName(), exportArgs);
     }
